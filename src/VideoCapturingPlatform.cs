@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.InterfaceDefinitions.PlatformManagement;
-using torneTec.InterfaceDefinitions.PlatformManagement.Automation5;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.VideoCapturing;
 using torneTec.PlatformObjects.AutomationInterface;
@@ -11,7 +10,6 @@ using torneTec.PlatformObjects.UITypeEditors;
 using deviceExtension = torneTec.PlatformObjects;
 using System.Runtime.InteropServices;
 using torneTec.Common.Types.Utilities;
-using torneTec.InterfaceDefinitions.PlatformManagement.ModelRouting;
 
 
 namespace torneTec.PlatformObjects
@@ -678,10 +676,7 @@ namespace torneTec.PlatformObjects
                     }
                 case "CameraSettings_ColorMode":
                     {
-                        // The result is spelled with a lowercase first letter. The dispatch
-                        // switches in both change handlers test for exactly "colorMode", so the
-                        // two places must change together.
-                        InterfacePropertyName = "colorMode";
+                        InterfacePropertyName = "ColorMode";
                         break;
                     }
                 case "CameraSettings_FlipVertical":
@@ -950,7 +945,7 @@ namespace torneTec.PlatformObjects
                     case "ExposureTime":
                     case "AutoExposure":
                     // Only these four camera settings are refreshed on the settings object itself.
-                    case "colorMode":
+                    case "ColorMode":
                         {
                             this.m_CameraSettings.UpdateXGridProperty(InterfacePropertyName);
                             break;
@@ -1062,7 +1057,7 @@ namespace torneTec.PlatformObjects
                     case "Framerate":
                     case "ExposureTime":
                     case "AutoExposure":
-                    case "colorMode":
+                    case "ColorMode":
                         {
                             this.m_CameraSettings.UpdateXGridProperty(InterfacePropertyName);
                             break;

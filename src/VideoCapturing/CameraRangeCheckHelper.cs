@@ -1,5 +1,4 @@
 using System;
-using torneTec.PlatformObjects.Exceptions;
 using torneTec.PlatformObjects.Common.Resources;
 
 namespace torneTec.PlatformObjects.VideoCapturing

@@ -9,7 +9,6 @@ using torneTec.PlatformObjects.Common.Resources;
 using torneTec.Common.Automation;
 
 using torneTec.Visualization.PropertyGrid;
-using DEVICELib;
 
 namespace torneTec.PlatformObjects.VideoCapturing
 {

@@ -11,7 +11,6 @@ using torneTec.Visualization.PropertyGrid;
 using torneTec.PlatformObjects;
 using torneTec.PlatformObjects.Common.Resources;
 using torneTec.PlatformObjects.AutomationInterface;
-using DEVICELib;
 
 namespace torneTec.PlatformObjects.VideoCapturing
 {

@@ -4,7 +4,6 @@ using torneTec.PlatformObjects;
 using torneTec.PlatformObjects.Common.Resources;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using torneTec.PlatformManagement.VideoCapturingDevice;
 
 namespace torneTec.PlatformObjects.VideoCapturing
 {

@@ -523,7 +523,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                 {
                     // A rejected write surfaces as a COMException so COM clients get an error
                     // result; the grid is then not refreshed.
-                    throw new COMException(Resources.CommonResources.IDS_EXCEPT_PROP_WRITE_ERROR); 
+                    throw new COMException(Common.Resources.CommonResources.IDS_EXCEPT_PROP_WRITE_ERROR); 
                 }
                 else
                 {

@@ -7,7 +7,6 @@ using torneTec.PlatformObjects.Common.Resources;
 using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.PlatformObjects.AutomationInterface;
-using torneTec.PlatformManagement.InterfaceDefinitions;
 using torneTec.PlatformObjects;
 
 namespace torneTec.PlatformObjects.VideoCapturing

@@ -3,12 +3,10 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 
-using torneTec.Externals.ControlDesk.Docking;
 using torneTec.PlatformObjects.AutomationInterface;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.Visualization;
 using torneTec.Common;
-using DEVICELib;
 
 namespace torneTec.PlatformObjects.VideoCapturing
 {

@@ -6,7 +6,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using torneTec.PlatformObjects.Common.Resources;
-using torneTec.PlatformManagement.VideoCapturingDevice;
 
 namespace torneTec.PlatformObjects.VideoCapturing
 {

@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using torneTec.PlatformObjects.Common.Resources;
 using torneTec.PlatformObjects.AutomationInterface;
-using torneTec.PlatformManagement.InterfaceDefinitions;
 using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
 

@@ -6,17 +6,10 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using torneTec.PlatformObjects.UITypeEditors;
 using torneTec.PlatformObjects.VideoCapturing;
-using torneTec.Common.Service;
-using torneTec.Common.Services;
 using System.Windows;
 using System.Windows.Controls;
-using torneTec.Visualization.HelpAccess;
 using torneTec.Visualization;
-using torneTec.Visualization.Monitoring;
-using torneTec.Visualization.Settings;
-using torneTec.Tools.Util.XML;
 using torneTec.Visualization.PropertyGrid;
-using torneTec.Visualization.Common;
 using torneTec.PlatformObjects.Common.Resources;
 using torneTec.PlatformObjects.Properties;
 

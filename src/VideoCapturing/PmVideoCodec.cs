@@ -3,7 +3,6 @@ using torneTec.PlatformObjects.Common.Resources;
 using torneTec.PlatformObjects.AutomationInterface;
 using torneTec.PlatformObjects;
 using System.Runtime.InteropServices;
-using torneTec.PlatformManagement.VideoCapturingDevice;
 
 namespace torneTec.PlatformObjects.VideoCapturing
 {

@@ -5,10 +5,8 @@ using System.ComponentModel;
 using System.Windows;
 using torneTec.PlatformObjects.AutomationInterface;
 using torneTec.PlatformObjects.Common.Resources;
-using torneTec.PlatformObjects.Common.Shared;
 using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
-using torneTec.PlatformObjects.CameraBusTypeHandler;
 using torneTec.PlatformManagement.Automation;
 
 namespace torneTec.PlatformObjects.VideoCapturing
