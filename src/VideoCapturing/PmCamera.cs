@@ -337,7 +337,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                         if (true == AutomationFlag.IsAutomated)
                         {
                             // The grid row is refreshed only when automation changed the value.
-                            UpdateXGridProperty("InterfaceSelectionForPropertyGrid");
+                            UpdateXGridProperty("CameraSelectionInternal");
                         }
                     }
 

@@ -555,6 +555,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                         if (null != pmCam && pmCam.GetCamInfo().IsReserved != cam.IsReserved)
                         {
                             camerasAvailablePerVendor.Remove(pmCam);
+                            m_Cameras.Remove(pmCam);
                             pmCam = null;
                         }
                     }

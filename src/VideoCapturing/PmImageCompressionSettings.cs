@@ -116,9 +116,8 @@ namespace torneTec.PlatformObjects.VideoCapturing
             {
                 // Quality and subsampling are editable when the measurement is stopped and either
                 // compression is on in integrated mode, or the capture mode is separate, whatever
-                // the compression flag is. The flag tested here is the cached field, so it
-                // reflects the last read or the constructor default, not a fresh device read.
-                if (m_ImageCompression == true && this.MeasurementStoppedAndIntegratedMode == true)
+                // the compression flag is. The flag is read fresh from the device.
+                if (this.ImageCompression == true && this.MeasurementStoppedAndIntegratedMode == true)
                     return true;
                 else if (this.MeasurementStoppedAndSeparateMode == true)
                     return true;

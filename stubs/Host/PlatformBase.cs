@@ -100,14 +100,18 @@ namespace torneTec.PlatformObjects
 
         public bool IsAssignable { get; set; }
 
+        [Browsable(false)]
         public object VariableDescriptions { get; set; }
 
+        [Browsable(false)]
         public object ActiveVariableDescription { get; set; }
 
         public string PoExperimentName { get; set; }
 
+        [Browsable(false)]
         public virtual string TypeInternal { get; set; }
 
+        [Browsable(false)]
         public virtual string ActiveVariableDescriptionInternal { get; set; }
 
         #endregion
@@ -131,11 +135,13 @@ namespace torneTec.PlatformObjects
             }
         }
 
+        [Browsable(false)]
         public object Device
         {
             get { return CameraDevice; }
         }
 
+        [Browsable(false)]
         public object PoInternalInterfaces
         {
             get { return CameraDevice; }
@@ -174,6 +180,7 @@ namespace torneTec.PlatformObjects
 
         #region States
 
+        [Browsable(false)]
         public Capabilities Capabilities
         {
             get { return default(Capabilities); }
@@ -194,6 +201,7 @@ namespace torneTec.PlatformObjects
             get { return m_MeasurementState; }
         }
 
+        [Browsable(false)]
         public bool IsAutomated
         {
             get { return torneTec.Common.Automation.AutomationFlag.IsAutomated; }
