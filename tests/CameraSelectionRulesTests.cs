@@ -21,13 +21,6 @@ namespace torneTec.PlatformObjects.Tests
                 .Single(c => c.SerialNumber == serialNumber);
         }
 
-        private static object DeviceValue(VideoCapturingPlatform platform, string name)
-        {
-            object value;
-            Assert.True(TestPlatform.DeviceOf(platform).GetPropertyValue(name, out value));
-            return value;
-        }
-
         #endregion
 
         #region Selected camera
@@ -80,7 +73,7 @@ namespace torneTec.PlatformObjects.Tests
 
             platform.CameraSelection.AutomaticAssignment = true;
 
-            Assert.Equal(1, DeviceValue(platform, "Camera_AutomaticAssignment"));
+            Assert.Equal(1, TestPlatform.DeviceValue(platform, "Camera_AutomaticAssignment"));
             Assert.True(platform.CameraSelection.AutomaticAssignment);
             Assert.Null(platform.CameraSelection.SelectedCamera.Camera);
         }
@@ -104,7 +97,7 @@ namespace torneTec.PlatformObjects.Tests
                 }
             }
 
-            Assert.Equal(1, DeviceValue(platform, "Camera_AutomaticAssignment"));
+            Assert.Equal(1, TestPlatform.DeviceValue(platform, "Camera_AutomaticAssignment"));
         }
 
         #endregion
@@ -223,10 +216,10 @@ namespace torneTec.PlatformObjects.Tests
             }
 
             Assert.Equal(accepted ? id : "", configuration.UserIdentifier);
-            Assert.Equal(accepted ? id : "", DeviceValue(platform, "Camera_UserID"));
-            Assert.Equal(accepted ? "DirectShow" : "", DeviceValue(platform, "Camera_VendorName"));
-            Assert.Equal(accepted ? 1 : 0, DeviceValue(platform, "Camera_OfflineConfiguration"));
-            Assert.Equal(accepted ? 0 : 1, DeviceValue(platform, "Camera_AutomaticAssignment"));
+            Assert.Equal(accepted ? id : "", TestPlatform.DeviceValue(platform, "Camera_UserID"));
+            Assert.Equal(accepted ? "DirectShow" : "", TestPlatform.DeviceValue(platform, "Camera_VendorName"));
+            Assert.Equal(accepted ? 1 : 0, TestPlatform.DeviceValue(platform, "Camera_OfflineConfiguration"));
+            Assert.Equal(accepted ? 0 : 1, TestPlatform.DeviceValue(platform, "Camera_AutomaticAssignment"));
         }
 
         #endregion

@@ -37,13 +37,6 @@ namespace torneTec.PlatformObjects.Tests
             platform.Connect();
         }
 
-        private static object DeviceValue(VideoCapturingPlatform platform, string name)
-        {
-            object value;
-            Assert.True(TestPlatform.DeviceOf(platform).GetPropertyValue(name, out value));
-            return value;
-        }
-
         #endregion
 
         #region Camera discovery
@@ -136,9 +129,9 @@ namespace torneTec.PlatformObjects.Tests
 
             Assert.Equal("Right", camera.UserIdentifier);
             Assert.Equal("Right", TestPlatform.DeviceOf(platform).Cameras.Single(c => c.SerialNumber == "40112233").UserID);
-            Assert.Equal(selected ? "Right" : "", DeviceValue(platform, "Camera_UserID"));
-            Assert.Equal(selected ? "40112233" : "", DeviceValue(platform, "Camera_SerialNumber"));
-            Assert.Equal(selected ? 1 : 0, DeviceValue(platform, "Camera_SupportsUserID"));
+            Assert.Equal(selected ? "Right" : "", TestPlatform.DeviceValue(platform, "Camera_UserID"));
+            Assert.Equal(selected ? "40112233" : "", TestPlatform.DeviceValue(platform, "Camera_SerialNumber"));
+            Assert.Equal(selected ? 1 : 0, TestPlatform.DeviceValue(platform, "Camera_SupportsUserID"));
         }
 
         [Fact]
@@ -207,7 +200,7 @@ namespace torneTec.PlatformObjects.Tests
             Assert.Equal(SimulatedCameraDevice.ErrorUnknownCamera, ex.ErrorCode);
             Assert.Equal(device.GetErrorMessage(ex.ErrorCode), ex.Message);
             Assert.Equal("Left", camera.UserIdentifier);
-            Assert.Equal("Left", DeviceValue(platform, "Camera_UserID"));
+            Assert.Equal("Left", TestPlatform.DeviceValue(platform, "Camera_UserID"));
         }
 
         #endregion
@@ -231,7 +224,7 @@ namespace torneTec.PlatformObjects.Tests
             Assert.Equal(new[] { "MJPG", "H264", "RAW" }, codecs.Cast<PmVideoCodec>().Select(c => c.CodecID));
             Assert.Equal(new[] { true, false, false }, codecs.Cast<PmVideoCodec>().Select(c => c.IsConfigDialogAvailable));
             Assert.Equal(expected, codecs.SelectedVideoCodecInternal.CodecName);
-            Assert.Equal(expected, DeviceValue(platform, "CompressionSettings_VideoCodec_Name"));
+            Assert.Equal(expected, TestPlatform.DeviceValue(platform, "CompressionSettings_VideoCodec_Name"));
         }
 
         [Fact]
@@ -240,7 +233,7 @@ namespace torneTec.PlatformObjects.Tests
             VideoCapturingPlatform platform = TestPlatform.Create(connect: false);
 
             Assert.Equal(0, platform.CompressionSettingsInternal.VideoCodecSettingsInternal.VideoCodecs.Count);
-            Assert.Equal("", DeviceValue(platform, "CompressionSettings_VideoCodec_Name"));
+            Assert.Equal("", TestPlatform.DeviceValue(platform, "CompressionSettings_VideoCodec_Name"));
         }
 
         #endregion

@@ -80,13 +80,6 @@ namespace torneTec.PlatformObjects.Tests
             return type.GetProperty(propertyName).GetValue(target, null);
         }
 
-        private static object Device(VideoCapturingPlatform platform, string name)
-        {
-            object value;
-            Assert.True(TestPlatform.DeviceOf(platform).GetPropertyValue(name, out value), name);
-            return value;
-        }
-
         /// <summary>
         /// The grid row's support flag is the one its DependencyInvokeBinding names.
         /// </summary>
@@ -105,15 +98,15 @@ namespace torneTec.PlatformObjects.Tests
             device.SetPropertyValue(deviceName + "_isAvailable", true);
 
             setAutomatic(false);
-            int value = (int)Device(platform, deviceName + "_CurrentValue") + 1;
+            int value = (int)TestPlatform.DeviceValue(platform, deviceName + "_CurrentValue") + 1;
             setValue(value);
-            Assert.Equal(false, Device(platform, deviceName + "_Automatic"));
-            Assert.Equal(value, Device(platform, deviceName + "_CurrentValue"));
+            Assert.Equal(false, TestPlatform.DeviceValue(platform, deviceName + "_Automatic"));
+            Assert.Equal(value, TestPlatform.DeviceValue(platform, deviceName + "_CurrentValue"));
             Assert.Equal(value + unit, text());
             Assert.True(RowShown(settings, rowName));
 
             setAutomatic(true);
-            Assert.Equal(true, Device(platform, deviceName + "_Automatic"));
+            Assert.Equal(true, TestPlatform.DeviceValue(platform, deviceName + "_Automatic"));
             Assert.Equal(AutomaticText, text());
 
             setAutomatic(false);
@@ -129,8 +122,8 @@ namespace torneTec.PlatformObjects.Tests
             string changedDeviceName, System.Action setDefault)
         {
             SimulatedCameraDevice device = TestPlatform.DeviceOf(platform);
-            object startValue = Device(platform, changedDeviceName + "_CurrentValue");
-            object startAutomatic = Device(platform, changedDeviceName + "_Automatic");
+            object startValue = TestPlatform.DeviceValue(platform, changedDeviceName + "_CurrentValue");
+            object startAutomatic = TestPlatform.DeviceValue(platform, changedDeviceName + "_Automatic");
             device.SetPropertyValue(changedDeviceName + "_CurrentValue", (int)startValue + 1);
             device.SetPropertyValue(changedDeviceName + "_Automatic", !(bool)startAutomatic);
             List<string> raised = new List<string>();
@@ -138,8 +131,8 @@ namespace torneTec.PlatformObjects.Tests
 
             setDefault();
 
-            Assert.Equal(startValue, Device(platform, changedDeviceName + "_CurrentValue"));
-            Assert.Equal(startAutomatic, Device(platform, changedDeviceName + "_Automatic"));
+            Assert.Equal(startValue, TestPlatform.DeviceValue(platform, changedDeviceName + "_CurrentValue"));
+            Assert.Equal(startAutomatic, TestPlatform.DeviceValue(platform, changedDeviceName + "_Automatic"));
             string[] rows = TypeDescriptor.GetProperties(settings).Cast<PropertyDescriptor>()
                 .Where(p => p.PropertyType == settingType && p.IsBrowsable).Select(p => p.Name).ToArray();
             Assert.NotEmpty(rows);

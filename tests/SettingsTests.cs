@@ -16,13 +16,6 @@ namespace torneTec.PlatformObjects.Tests
     {
         #region Helpers
 
-        private static object DeviceValue(VideoCapturingPlatform platform, string name)
-        {
-            object value;
-            Assert.True(TestPlatform.DeviceOf(platform).GetPropertyValue(name, out value), name);
-            return value;
-        }
-
         private static void SetDevice(VideoCapturingPlatform platform, string name, object value)
         {
             Assert.True(TestPlatform.DeviceOf(platform).SetPropertyValue(name, value), name);
@@ -105,7 +98,7 @@ namespace torneTec.PlatformObjects.Tests
 
             platform.CaptureModeSettings.CaptureMode = mode;
 
-            Assert.Equal((int)mode, DeviceValue(platform, "CaptureModeSettings_CaptureMode"));
+            Assert.Equal((int)mode, TestPlatform.DeviceValue(platform, "CaptureModeSettings_CaptureMode"));
             Assert.Equal(mode, platform.CaptureModeSettings.CaptureMode);
             Assert.Equal(new[] { "UseCustomSize", "MeasurementArraySize", "SimultaneousRecordings" }, advanced);
             Assert.Equal(new[] { "VideoCodecSettings", "ImageCompressionSettings" }, compression);
@@ -138,7 +131,7 @@ namespace torneTec.PlatformObjects.Tests
 
             platform.CameraSettings.Framerate = value;
 
-            Assert.Equal(expected, DeviceValue(platform, "CameraSettings_Framerate_String"));
+            Assert.Equal(expected, TestPlatform.DeviceValue(platform, "CameraSettings_Framerate_String"));
         }
 
         [Theory]
@@ -151,7 +144,7 @@ namespace torneTec.PlatformObjects.Tests
 
             platform.CameraSettings.ExposureTime = value;
 
-            Assert.Equal(expected, DeviceValue(platform, "CameraSettings_ExposureTime_String"));
+            Assert.Equal(expected, TestPlatform.DeviceValue(platform, "CameraSettings_ExposureTime_String"));
         }
 
         [Theory]
@@ -178,7 +171,7 @@ namespace torneTec.PlatformObjects.Tests
 
             platform.CameraSettings.AutoExposure = auto;
 
-            Assert.Equal(auto, DeviceValue(platform, "CameraSettings_AutoExposure"));
+            Assert.Equal(auto, TestPlatform.DeviceValue(platform, "CameraSettings_AutoExposure"));
             Assert.Equal(auto, platform.CameraSettings.AutoExposure);
             Assert.Equal(editable, platform.CameraSettingsInternal.NotAutoExposureAndExposureSupported);
         }
@@ -194,9 +187,9 @@ namespace torneTec.PlatformObjects.Tests
 
             platform.CameraSettings.ColorMode = mode;
 
-            Assert.Equal((int)mode, DeviceValue(platform, "CameraSettings_ColorMode"));
+            Assert.Equal((int)mode, TestPlatform.DeviceValue(platform, "CameraSettings_ColorMode"));
             Assert.Equal(mode, platform.CameraSettings.ColorMode);
-            Assert.Equal((int)after, DeviceValue(platform, "CompressionSettings_Subsampling"));
+            Assert.Equal((int)after, TestPlatform.DeviceValue(platform, "CompressionSettings_Subsampling"));
         }
 
         [Fact]
@@ -210,7 +203,7 @@ namespace torneTec.PlatformObjects.Tests
 
             platform.CameraSettings.SetAllDefault();
 
-            Assert.Equal("25.00 fps", DeviceValue(platform, "CameraSettings_Framerate_String"));
+            Assert.Equal("25.00 fps", TestPlatform.DeviceValue(platform, "CameraSettings_Framerate_String"));
             Assert.Equal(1280, platform.CameraSettings.Viewport.ImageWidth);
             Assert.False(platform.CameraSettingsInternal.SetDefault);
             Assert.Subset(new HashSet<string>(settings), new HashSet<string> { "FramerateString", "Framerate",
@@ -236,9 +229,9 @@ namespace torneTec.PlatformObjects.Tests
             viewport.FlipVertical = true;
 
             Assert.Equal(new object[] { 640, 480, 32, 16, true, true }, new[] {
-                DeviceValue(platform, "CameraSettings_ImageWidth"), DeviceValue(platform, "CameraSettings_ImageHeight"),
-                DeviceValue(platform, "CameraSettings_ImagePosX"), DeviceValue(platform, "CameraSettings_ImagePosY"),
-                DeviceValue(platform, "CameraSettings_FlipHorizontal"), DeviceValue(platform, "CameraSettings_FlipVertical") });
+                TestPlatform.DeviceValue(platform, "CameraSettings_ImageWidth"), TestPlatform.DeviceValue(platform, "CameraSettings_ImageHeight"),
+                TestPlatform.DeviceValue(platform, "CameraSettings_ImagePosX"), TestPlatform.DeviceValue(platform, "CameraSettings_ImagePosY"),
+                TestPlatform.DeviceValue(platform, "CameraSettings_FlipHorizontal"), TestPlatform.DeviceValue(platform, "CameraSettings_FlipVertical") });
             Assert.Equal(new object[] { 640, 480, 32, 16, true, true }, new object[] { viewport.ImageWidth, viewport.ImageHeight,
                 viewport.ImagePosX, viewport.ImagePosY, viewport.FlipHorizontal, viewport.FlipVertical });
         }
@@ -275,15 +268,15 @@ namespace torneTec.PlatformObjects.Tests
             compression.CompressionQuality = 90;
             compression.CompressionSubsampling = PmImageCompressionSettings.Subsampling.HOR_VER_SUB;
 
-            Assert.Equal(true, DeviceValue(platform, "CompressionSettings_Compression"));
-            Assert.Equal(90, DeviceValue(platform, "CompressionSettings_CompressionQuality"));
-            Assert.Equal(2, DeviceValue(platform, "CompressionSettings_Subsampling"));
+            Assert.Equal(true, TestPlatform.DeviceValue(platform, "CompressionSettings_Compression"));
+            Assert.Equal(90, TestPlatform.DeviceValue(platform, "CompressionSettings_CompressionQuality"));
+            Assert.Equal(2, TestPlatform.DeviceValue(platform, "CompressionSettings_Subsampling"));
             Assert.True(compression.ImageCompression);
             Assert.Equal(90, compression.CompressionQuality);
             Assert.Equal(PmImageCompressionSettings.Subsampling.HOR_VER_SUB, compression.CompressionSubsampling);
 
             compression.ImageCompression = false;
-            Assert.Equal(false, DeviceValue(platform, "CompressionSettings_Compression"));
+            Assert.Equal(false, TestPlatform.DeviceValue(platform, "CompressionSettings_Compression"));
         }
 
         [Theory]
@@ -295,7 +288,7 @@ namespace torneTec.PlatformObjects.Tests
 
             platform.CompressionSettings.ImageCompressionSettings.CompressionQuality = value;
 
-            Assert.Equal(expected, DeviceValue(platform, "CompressionSettings_CompressionQuality"));
+            Assert.Equal(expected, TestPlatform.DeviceValue(platform, "CompressionSettings_CompressionQuality"));
         }
 
         [Theory]
@@ -330,9 +323,9 @@ namespace torneTec.PlatformObjects.Tests
 
             h264.Select();
 
-            Assert.Equal("H264", DeviceValue(platform, "CompressionSettings_VideoCodec_ID"));
-            Assert.Equal(false, DeviceValue(platform, "CompressionSettings_VideoCodec_SupportsConfigDialog"));
-            Assert.Equal("H.264 Baseline", DeviceValue(platform, "CompressionSettings_VideoCodec_Name"));
+            Assert.Equal("H264", TestPlatform.DeviceValue(platform, "CompressionSettings_VideoCodec_ID"));
+            Assert.Equal(false, TestPlatform.DeviceValue(platform, "CompressionSettings_VideoCodec_SupportsConfigDialog"));
+            Assert.Equal("H.264 Baseline", TestPlatform.DeviceValue(platform, "CompressionSettings_VideoCodec_Name"));
             Assert.True(h264.IsSelected);
             Assert.False(mjpg.IsSelected);
             Assert.Same(h264, codecs.SelectedVideoCodec);
@@ -352,7 +345,7 @@ namespace torneTec.PlatformObjects.Tests
 
             codec.OpenConfigDialog();
 
-            Assert.Equal(expected, DeviceValue(platform, "CompressionSettings_VideoCodec_Config_Button"));
+            Assert.Equal(expected, TestPlatform.DeviceValue(platform, "CompressionSettings_VideoCodec_Config_Button"));
         }
 
         [Fact]
@@ -387,9 +380,9 @@ namespace torneTec.PlatformObjects.Tests
             advanced.SimultaneousRecordings = 3;
             advanced.MeasurementArraySize = 2048.12345;
 
-            Assert.Equal(true, DeviceValue(platform, "CameraAPISettings_UseCustomSize"));
-            Assert.Equal(3, DeviceValue(platform, "CameraAPISettings_SimultaneousRecordings"));
-            Assert.Equal("2048.123", DeviceValue(platform, "CameraAPISettings_MeasurementArray_Size_String"));
+            Assert.Equal(true, TestPlatform.DeviceValue(platform, "CameraAPISettings_UseCustomSize"));
+            Assert.Equal(3, TestPlatform.DeviceValue(platform, "CameraAPISettings_SimultaneousRecordings"));
+            Assert.Equal("2048.123", TestPlatform.DeviceValue(platform, "CameraAPISettings_MeasurementArray_Size_String"));
             Assert.True(advanced.UseCustomSize);
             Assert.Equal(3, advanced.SimultaneousRecordings);
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using torneTec.PlatformObjects;
 using torneTec.Simulation;
+using Xunit;
 
 namespace torneTec.PlatformObjects.Tests
 {
@@ -31,6 +32,16 @@ namespace torneTec.PlatformObjects.Tests
         public static SimulatedCameraDevice DeviceOf(VideoCapturingPlatform platform)
         {
             return (SimulatedCameraDevice)platform.Device;
+        }
+
+        /// <summary>
+        /// The value of a device property, which must exist.
+        /// </summary>
+        public static object DeviceValue(VideoCapturingPlatform platform, string name)
+        {
+            object value;
+            Assert.True(DeviceOf(platform).GetPropertyValue(name, out value), name);
+            return value;
         }
     }
 }
