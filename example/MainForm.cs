@@ -9,7 +9,7 @@ namespace torneTec.PlatformObjects.Example
     /// </summary>
     internal class MainForm : Form
     {
-        private readonly PropertyGrid m_Grid = new PropertyGrid { Dock = DockStyle.Fill };
+        private readonly PropertyGrid m_Grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
 
         public MainForm(VideoCapturingPlatform platform)
         {
@@ -18,6 +18,7 @@ namespace torneTec.PlatformObjects.Example
             Controls.Add(m_Grid);
             // Mono's PropertyGrid leaves out, in its categorized view, an entry whose name is the
             // name of its category, as "Camera Selection" is; the alphabetical view shows it.
+            // The toolbar is hidden above: switching Mono's grid to categorized at run time ends the program.
             m_Grid.PropertySort = PropertySort.Alphabetical;
             m_Grid.SelectedObject = platform;
 
