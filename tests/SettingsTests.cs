@@ -388,6 +388,8 @@ namespace torneTec.PlatformObjects.Tests
 
             SetDevice(platform, "CameraAPISettings_MeasurementArray_Size_String", "size 12,3456 kB");
             Assert.Equal(12.345, advanced.MeasurementArraySize);
+            advanced.MeasurementArraySize = 1.001;
+            Assert.Equal(1.001, advanced.MeasurementArraySize);
             SetDevice(platform, "CameraAPISettings_MeasurementArray_Size_String", "kB");
             Assert.Throws<FormatException>(() => advanced.MeasurementArraySize);
         }

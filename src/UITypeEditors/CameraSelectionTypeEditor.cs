@@ -38,11 +38,12 @@ namespace torneTec.PlatformObjects.UITypeEditors
 
             // The dialog edits the PmCameraSelection object in place, so the same reference is
             // returned. The help handler is detached after the modal dialog closes so the editor
-            // instance is not kept alive by the dialog.
+            // instance is not kept alive by the dialog, and the closed dialog is disposed.
             CameraSelectionDialog dlgWinformsWrapper = new CameraSelectionDialog(value as PmCameraSelection);
             dlgWinformsWrapper.HelpRequested += this.OnHelpRequested;
             dlgWinformsWrapper.ShowDialog();
             dlgWinformsWrapper.HelpRequested -= this.OnHelpRequested;
+            dlgWinformsWrapper.Dispose();
             return value;
         }
 

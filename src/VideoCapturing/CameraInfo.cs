@@ -57,9 +57,8 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <returns>The hash code for this instance.</returns>
         public override int GetHashCode()
         {
-            // ValueType.GetHashCode is used here, and it need not agree with the subset of fields
-            // that Equals compares.
-            return (base.GetHashCode());
+            // Only the fields that Equals compares take part.
+            return ((DeviceID + SerialNumber + VendorName + BusTypeName).GetHashCode());
         }
 
         /// <summary>

@@ -224,8 +224,8 @@ namespace torneTec.PlatformObjects.VideoCapturing
                     for (int i = 0; i < m_CameraSelectionTree.Nodes.Count; i++)
                     {
                         // Root nodes are compared by their tag; the in-use group node added above
-                        // has no tag set.
-                        if (m_CameraSelectionTree.Nodes[i].Tag.Equals(selectedCam.Vendor))
+                        // has no tag set, which the vendor's Equals takes as unequal.
+                        if (selectedCam.Vendor.Equals(m_CameraSelectionTree.Nodes[i].Tag))
                         {
                             vendorIndex = i;
                             break;
@@ -484,6 +484,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                 {
                     e.Cancel = true;
                 }
+                dialog.Dispose();
             }
         }
 
@@ -525,6 +526,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                             offlineConfiguration.UserIdentifier = dialog.UserID;
                             node.Cells[0].Value = offlineConfiguration.ToString();
                         }
+                        dialog.Dispose();
                     }
                 }
             }
@@ -562,6 +564,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                             m_CameraSelectionTree.CurrentNode.Cells[0].Value = camera.ToString();
                         }
                     }
+                    dialog.Dispose();
 
                     // Focus goes back to the tree whether or not the dialog was confirmed.
                     m_CameraSelectionTree.Select();

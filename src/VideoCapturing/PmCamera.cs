@@ -169,7 +169,8 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <returns>Hash code</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from the same record that Equals compares.
+            return BuildCamInfo().GetHashCode();
         }
 
         /// <summary>

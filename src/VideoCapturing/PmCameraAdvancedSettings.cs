@@ -263,8 +263,9 @@ namespace torneTec.PlatformObjects.VideoCapturing
       get{
             // max 3 decimal places 
             double retValue = GetDoubleValueFromString(MeasurementArraySizeString);
-            // round down to the next 0,001. like described in the spec.
-            m_MeasurementArraySize =  System.Math.Floor(retValue*1000)/1000;
+            // round down to the next 0,001. like described in the spec. Done in decimal, so a
+            // stored value such as 1.001 is not taken for 1.0009999... and cut to 1.000.
+            m_MeasurementArraySize =  (double)(System.Math.Floor((decimal)retValue*1000)/1000);
             return m_MeasurementArraySize;
        }
       set {    

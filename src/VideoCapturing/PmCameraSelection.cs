@@ -228,7 +228,8 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <param name="newValue">Value determining if the camera interface supports user ids.</param>
         public void SetCameraSupportsUserIdProperty(bool newValue)
         {
-            m_BasePlatform.SetDevicePropertyValue(DEV_PROP_CAMERA_SUPPORTS_USER_ID, newValue);
+            // Stored as int 1 or 0, like the other flags, so that GetBoolProperty reads it back.
+            m_BasePlatform.SetDevicePropertyValue(DEV_PROP_CAMERA_SUPPORTS_USER_ID, newValue ? 1 : 0);
         }
 
         /// <summary>

@@ -80,7 +80,8 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <returns>Hash code</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // The name alone, which is what Equals compares.
+            return (Name ?? string.Empty).GetHashCode();
         }
 
         /// <summary>

@@ -87,13 +87,12 @@ namespace torneTec.PlatformObjects.WPFComboBoxButtonControl.WPFcontrol
             }
             set
             {
-                // Once a codec is set, assigning null throws at currentCodec.CodecName.
+                // A cleared selection (null) has no name and no property pages.
                 if (this.currentCodec == value) return;
                 this.currentCodec = value;
-                // Listeners run before PropPageDialogAvailable is updated, so they still see the
-                // previous codec's flag.
-                OnCurrentCodecChanged(this, currentCodec.CodecName, currentCodec);
-                PropPageDialogAvailable = currentCodec.IsConfigDialogAvailable;
+                // PropPageDialogAvailable is updated first, so listeners see the new codec's flag.
+                PropPageDialogAvailable = currentCodec != null && currentCodec.IsConfigDialogAvailable;
+                OnCurrentCodecChanged(this, currentCodec != null ? currentCodec.CodecName : null, currentCodec);
                 PropertyChanged(this, new PropertyChangedEventArgs("CurrentCodec"));
             }
         }
