@@ -138,7 +138,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         VideoCapturingPlatform platform = this.m_basePlatform as VideoCapturingPlatform;
         if (null != platform)
         {
-          if ((MeasurementState == MeasurementState.STOPPED) &&
+          if ((MeasurementState == MeasurementState.Stopped) &&
             platform.CaptureModeSettings.CaptureMode == PmCaptureModeSettings.CaptureModus.SEPARATE)
           {
             return true;
@@ -167,7 +167,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         if (null != platform)
         {
           bool compresssionOn = platform.CompressionSettings.ImageCompressionSettings.ImageCompression;
-          if (compresssionOn == true && (MeasurementState == MeasurementState.STOPPED) &&
+          if (compresssionOn == true && (MeasurementState == MeasurementState.Stopped) &&
             (platform.CaptureModeSettings.CaptureMode == PmCaptureModeSettings.CaptureModus.INTEGRATED))
           {
             return true;

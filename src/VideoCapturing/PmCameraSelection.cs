@@ -663,7 +663,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                 // In offline configuration while connected, the vendor whose name matches the
                 // stored vendor property supplies the offline configuration. The selected Camera
                 // is left as it was.
-                if (IsOfflineConfiguration() && ConnectionState.connected == m_BasePlatform.ConnectionState)
+                if (IsOfflineConfiguration() && ConnectionState.Connected == m_BasePlatform.ConnectionState)
                 {
                     foreach (PmCameraVendor vendor in m_Vendors)
                     {
@@ -673,7 +673,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                         }
                     }
                 }
-                else if (IsAutomaticAssignmentActive() && ConnectionState.connected == m_BasePlatform.ConnectionState)
+                else if (IsAutomaticAssignmentActive() && ConnectionState.Connected == m_BasePlatform.ConnectionState)
                 {
                     m_SelectedCamera.Camera = null;
                     return m_SelectedCamera;
@@ -694,7 +694,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                     // Only while offline, if no stored camera matches, the first known camera is
                     // picked so that the offline view still shows a camera.
                     if ((null == m_SelectedCamera.Camera) &&
-                        ConnectionState.offline == m_BasePlatform.ConnectionState &&
+                        ConnectionState.Disconnected == m_BasePlatform.ConnectionState &&
                         0 < m_Cameras.Count)
                     {
                         /* even if the camera is not configured select the first available camera */
@@ -722,7 +722,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
             // AutomaticAssignment and SelectedCamera are read through their getters, and the
             // SelectedCamera getter changes m_SelectedCamera, so formatting the object has side
             // effects.
-            if (AutomaticAssignment && ConnectionState.connected == m_BasePlatform.ConnectionState)
+            if (AutomaticAssignment && ConnectionState.Connected == m_BasePlatform.ConnectionState)
             {
                 return Resources.IDS_AUTOMATIC_ASSIGNMENT_CHECKBOX_TEXT;
             }

@@ -152,7 +152,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                // Read from the platform on every call so that bindings to stIdle follow the live
+                // Read from the platform on every call so that bindings to Stopped follow the live
                 // measurement state.
                 m_MeasurementState = m_basePlatform.MeasurementState;
 
@@ -269,7 +269,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// the triggering signal the framerate is adapted automatically.
         /// </summary>
         [SortOrder(-100)]
-        [DependencyInvokeBinding("MeasurementState", PlatformManagement.Automation.MeasurementState.stIdle)]
+        [DependencyInvokeBinding("MeasurementState", PlatformManagement.Automation.MeasurementState.Stopped)]
         [SpinButtonIncrement(0.01, 1.0, 0.0, 1000.0)]
         [HelpID(50475038)]
         [Unit(FRAMERATE_UNIT)]
@@ -484,7 +484,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         [HelpID(50475043)]
         [LocalizableDisplayName("IDS_DISPLAY_NAME_COLOR_MODE", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension")]
         [LocalizableDescription("IDS_DESCRIPTION_COLOR_MODE", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension")]
-        [DependencyInvokeBinding("MeasurementState", PlatformManagement.Automation.MeasurementState.stIdle)]
+        [DependencyInvokeBinding("MeasurementState", PlatformManagement.Automation.MeasurementState.Stopped)]
         public ColorModus ColorMode
         {
             get
@@ -575,7 +575,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// Restores the camera settings to the default values of the measurement.
         /// </summary>
         [SortOrder(-125)]
-        [DependencyInvokeBinding("MeasurementState", PlatformManagement.Automation.MeasurementState.stIdle)]
+        [DependencyInvokeBinding("MeasurementState", PlatformManagement.Automation.MeasurementState.Stopped)]
         [HelpID(50475062)]
         [LocalizableDescription("IDS_DESCRIPTION_SET_DEFAULT_BUTTON", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension")]
         [LocalizableDisplayName("IDS_DISPLAY_NAME_SET_DEFAULT_BUTTON", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension")]

@@ -116,13 +116,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
             // Offsets are editable only when the device reports support and measurement is
             // stopped; ImagePosX binds its editability to this value, so both device reads run
             // whenever the grid evaluates it.
-            get { return OffsetXSupported && (MeasurementState == MeasurementState.MeasurementState_Stopped); }
+            get { return OffsetXSupported && (MeasurementState == MeasurementState.Stopped); }
         }
 
         [Browsable(false)]
         public bool OffsetYSupportedAndStopped
         {
-            get { return OffsetYSupported && (MeasurementState == MeasurementState.MeasurementState_Stopped); }
+            get { return OffsetYSupported && (MeasurementState == MeasurementState.Stopped); }
         }
 
         [Browsable(false)]
@@ -226,7 +226,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         SortOrder(-100),
         LocalizableDisplayName("IDS_DISPLAY_NAME_IMAGE_WIDTH", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension"),
         LocalizableDescription("IDS_DESCRIPTION_IMAGE_WIDTH", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension"),
-        DependencyInvokeBinding("MeasurementState", MeasurementState.MeasurementState_Stopped),
+        DependencyInvokeBinding("MeasurementState", MeasurementState.Stopped),
         Unit(PIXEL_UNIT)]
         public int ImageWidth
         {
@@ -269,7 +269,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         SortOrder(-101),
         LocalizableDisplayName("IDS_DISPLAY_NAME_IMAGE_HEIGHT", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension"),
         LocalizableDescription("IDS_DESCRIPTION_IMAGE_HEIGHT", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension"),
-        DependencyInvokeBinding("MeasurementState", MeasurementState.MeasurementState_Stopped),
+        DependencyInvokeBinding("MeasurementState", MeasurementState.Stopped),
         Unit(PIXEL_UNIT)]
         public int ImageHeight
         {

@@ -93,7 +93,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         [HelpID(50475018)]
         [SortOrder(-100)]
         [LocalizableDisplayName("IDS_DISPLAY_NAME_CAPTURE_MODE", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension")]
-        [DependencyInvokeBinding("MeasurementState", PlatformManagement.Automation.MeasurementState.stIdle)]
+        [DependencyInvokeBinding("MeasurementState", PlatformManagement.Automation.MeasurementState.Stopped)]
         [LocalizableDescription("IDS_DESCRIPTION_CAPTURE_MODE", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension")]
         public CaptureModus CaptureMode
         {

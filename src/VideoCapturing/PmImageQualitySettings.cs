@@ -641,7 +641,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
 		/// <summary>
 		/// Holds only the last value read. The getter always overwrites it from the platform first.
 		/// </summary>
-		MeasurementState m_MeasurementState = MeasurementState.Inactive;
+		MeasurementState m_MeasurementState = MeasurementState.Stopped;
 
 		[Browsable(false)]
 		public MeasurementState MeasurementState

@@ -81,7 +81,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
           PmCaptureModeSettings.CaptureModus modus = platform.CaptureModeSettings.CaptureMode;
           // Both conditions must hold; any other capture mode, or any state other than STOPPED,
           // locks the codec choice.
-          if (modus == PmCaptureModeSettings.CaptureModus.SEPARATE && (this.MeasurementState == MeasurementState.STOPPED))
+          if (modus == PmCaptureModeSettings.CaptureModus.SEPARATE && (this.MeasurementState == MeasurementState.Stopped))
           {
             return true;
           }

@@ -5,26 +5,20 @@ using System;
 namespace torneTec.PlatformManagement.Automation
 {
     /// <summary>
-    /// Connection state of a platform. The spellings of one state share one value.
+    /// Connection state of a platform.
     /// </summary>
     public enum ConnectionState
     {
         Disconnected = 0,
-        offline = 0,
-        Connected = 1,
-        connected = 1
+        Connected = 1
     }
 
     /// <summary>
-    /// Measurement state of a platform. Every spelling of "not measuring" shares one value.
+    /// Measurement state of a platform.
     /// </summary>
     public enum MeasurementState
     {
-        stIdle = 0,
         Stopped = 0,
-        STOPPED = 0,
-        MeasurementState_Stopped = 0,
-        Inactive = 0,
         Running = 1
     }
 
