@@ -75,14 +75,14 @@ namespace torneTec.PlatformObjects.VideoCapturing
             {
                 if (typeof(CameraInfo) == obj.GetType())
                 {
-                    CameraInfo s = (CameraInfo)obj;
+                    CameraInfo other = (CameraInfo)obj;
 
                     // Identity is bus type, vendor, serial number and device ID. Model name and
                     // the interface user ID are not compared either.
-                    if ((this.BusTypeName == s.BusTypeName) &&
-                        (this.VendorName == s.VendorName) &&
-                        (this.SerialNumber == s.SerialNumber) &&
-                        (this.DeviceID == s.DeviceID))
+                    if ((this.BusTypeName == other.BusTypeName) &&
+                        (this.VendorName == other.VendorName) &&
+                        (this.SerialNumber == other.SerialNumber) &&
+                        (this.DeviceID == other.DeviceID))
                     {
                         //InterfaceSupportsUserID and IsReserved may be different.
                         return (true);

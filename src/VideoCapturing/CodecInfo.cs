@@ -38,10 +38,10 @@ namespace torneTec.PlatformObjects.VideoCapturing
             {
                 if (typeof(CodecInfo) == obj.GetType())
                 {
-                    CodecInfo s = (CodecInfo)obj;
+                    CodecInfo other = (CodecInfo)obj;
 
-                    if ((this.CodecName == s.CodecName) && (this.CodecID == s.CodecID) &&
-                        (this.SupportsPropPages == s.SupportsPropPages))
+                    if ((this.CodecName == other.CodecName) && (this.CodecID == other.CodecID) &&
+                        (this.SupportsPropPages == other.SupportsPropPages))
                     {
                         return (true);
                     }

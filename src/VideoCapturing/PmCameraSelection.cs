@@ -54,12 +54,12 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// </summary>
         private string GetStringProperty(string propertyName)
         {
-            bool propDenied = false;
+            bool propRead = false;
             object propValue = null;
             string returnValue = "";
 
-            propDenied = m_BasePlatform.GetDevicePropertyValue(propertyName, out propValue);
-            if (propDenied)
+            propRead = m_BasePlatform.GetDevicePropertyValue(propertyName, out propValue);
+            if (propRead)
             {
                 if (typeof(string) == propValue.GetType())
                 {
@@ -76,21 +76,21 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// </summary>
         private bool GetBoolProperty(string propertyName)
         {
-            bool propDenied = false;
+            bool result = false;
             object propValue = null;
 
-            propDenied = m_BasePlatform.GetDevicePropertyValue(propertyName, out propValue);
-            if (propDenied)
+            result = m_BasePlatform.GetDevicePropertyValue(propertyName, out propValue);
+            if (result)
             {
                 if (typeof(int) == propValue.GetType())
                 {
                     if ((int)propValue != 0)
-                        propDenied = true;
+                        result = true;
                     else
-                        propDenied = false;
+                        result = false;
                 }
             }
-            return propDenied;
+            return result;
         }
 
         /// <summary>
@@ -99,12 +99,12 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// </summary>
         private int GetIntProperty(string propertyName)
         {
-            bool propDenied = false;
+            bool propRead = false;
             object propValue = null;
             int returnValue = 0;
 
-            propDenied = m_BasePlatform.GetDevicePropertyValue(propertyName, out propValue);
-            if (propDenied)
+            propRead = m_BasePlatform.GetDevicePropertyValue(propertyName, out propValue);
+            if (propRead)
             {
                 if (typeof(int) == propValue.GetType())
                 {
@@ -530,11 +530,11 @@ namespace torneTec.PlatformObjects.VideoCapturing
             GetHwInfo(out vendors, out cameras);
 
             /* Add vendor(s) that are not in the list */
-            foreach (string vendor1 in vendors)
+            foreach (string vendorName in vendors)
             {
-                if (null == m_Vendors.ItemInternal(vendor1))
+                if (null == m_Vendors.ItemInternal(vendorName))
                 {
-                    m_Vendors.Add(new PmCameraVendor(m_BasePlatform, vendor1));
+                    m_Vendors.Add(new PmCameraVendor(m_BasePlatform, vendorName));
                 }
             }
 
@@ -581,9 +581,9 @@ namespace torneTec.PlatformObjects.VideoCapturing
                 foreach (PmCamera cam in camerasAvailablePerVendor)
                 {
                     found = false;
-                    foreach (CameraInfo cam1 in cameras)
+                    foreach (CameraInfo cameraInfo in cameras)
                     {
-                        if (cam.Equals(cam1))
+                        if (cam.Equals(cameraInfo))
                         {
                             found = true;
                         }

@@ -71,9 +71,9 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// </summary>
         public void UpdateAllXGridProperties()
         {
-            foreach (string firstAvailableName in allPropertyNames)
+            foreach (string propertyName in allPropertyNames)
             {
-                this.UpdateXGridProperty(firstAvailableName);
+                this.UpdateXGridProperty(propertyName);
             }
         }
 

@@ -106,8 +106,8 @@ namespace torneTec.PlatformObjects.VideoCapturing
                     // with the same name.
                     if (obj.GetType() == typeof(PmCameraVendor))
                     {
-                        PmCameraVendor name = (PmCameraVendor)obj;
-                        if (name.Name == this.Name)
+                        PmCameraVendor vendor = (PmCameraVendor)obj;
+                        if (vendor.Name == this.Name)
                         {
                             return true;
                         }

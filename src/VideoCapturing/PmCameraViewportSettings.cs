@@ -51,9 +51,9 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             // The names must match the public property names exactly, since the grid uses the
             // event's name to decide which property to re-read.
-            foreach (string Interf_propertyName in allPropertyNames)
+            foreach (string propertyName in allPropertyNames)
             {
-                UpdateXGridProperty(Interf_propertyName);
+                UpdateXGridProperty(propertyName);
             }
         }
 
@@ -142,18 +142,18 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
                 // A failed read throws instead of returning false, so a grid binding that
                 // evaluates this property propagates the COMException when the device cannot
                 // answer.
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_X_Offset_Supported", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_X_Offset_Supported", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
                 // The cast assumes the device returns a boxed bool; any other boxed type throws
                 // InvalidCastException here, not a COMException.
-                m_XoffsetSupported = (bool)pDummy;
+                m_XoffsetSupported = (bool)value;
 
                 return m_XoffsetSupported;
 
@@ -165,13 +165,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_Y_Offset_Supported", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_Y_Offset_Supported", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
-                m_YoffsetSupported = (bool)pDummy;
+                m_YoffsetSupported = (bool)value;
 
                 return m_YoffsetSupported;
 
@@ -183,13 +183,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_FlipHorizontal_Supported", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_FlipHorizontal_Supported", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
-                m_flipHorizontalSupported = (bool)pDummy;
+                m_flipHorizontalSupported = (bool)value;
 
                 return m_flipHorizontalSupported;
 
@@ -201,13 +201,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_FlipVertical_Supported", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_FlipVertical_Supported", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
-                m_flipVerticalSupported = (bool)pDummy;
+                m_flipVerticalSupported = (bool)value;
 
                 return m_flipVerticalSupported;
 
@@ -232,15 +232,15 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_ImageWidth", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_ImageWidth", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
                 // The cast assumes a boxed int; a value of another numeric type such as a boxed
                 // long or short throws InvalidCastException even when the number would fit.
-                m_ImageWidth = (int)pDummy;
+                m_ImageWidth = (int)value;
                 // The field only mirrors the last value read; every get asks the device again, so
                 // the field is never a source of truth.
                 return m_ImageWidth;
@@ -275,13 +275,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_ImageHeight", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_ImageHeight", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
-                m_ImageHeight = (int)pDummy;
+                m_ImageHeight = (int)value;
                 return m_ImageHeight;
             }
             set
@@ -308,13 +308,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_ImagePosX", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_ImagePosX", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
-                m_ImagePosX = (int)pDummy;
+                m_ImagePosX = (int)value;
                 return m_ImagePosX;
             }
             set
@@ -344,13 +344,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_ImagePosY", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_ImagePosY", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
-                m_ImagePosY = (int)pDummy;
+                m_ImagePosY = (int)value;
                 return m_ImagePosY;
             }
             set
@@ -378,13 +378,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_FlipHorizontal", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_FlipHorizontal", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
-                m_flipHorizontal = (bool)pDummy;
+                m_flipHorizontal = (bool)value;
                 return m_flipHorizontal;
             }
             set
@@ -412,13 +412,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             get
             {
-                object pDummy = null;
+                object value = null;
 
-                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_FlipVertical", out pDummy))
+                if (!m_basePlatform.GetDevicePropertyValue("CameraSettings_FlipVertical", out value))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
                 }
-                m_flipVertical = (bool)pDummy;
+                m_flipVertical = (bool)value;
                 return m_flipVertical;
             }
             set

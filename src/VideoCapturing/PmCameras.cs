@@ -121,18 +121,17 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <returns>'True' if UserIdentifier already exists, else 'False'.</returns>
         public bool Contains(string UserIdentifer)
         {
-            // Despite its name, true here means the identifier is already taken. An empty list
-            // always yields false.
-            bool bIsUnique = false;
+            // True means the identifier is already taken. An empty list always yields false.
+            bool bExists = false;
             foreach (PmCamera camera in this)
             {
                 if (UserIdentifer == camera.UserIdentifier)
                 {
-                    bIsUnique = true;
+                    bExists = true;
                     break;
                 }
             }
-            return bIsUnique;
+            return bExists;
         }
         #endregion
     }

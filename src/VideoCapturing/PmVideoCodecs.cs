@@ -144,17 +144,17 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <returns>The correct codec object or null.</returns>
         public IPmVideoCodec GetItemByCodecID(string codecID)
         {
-            PmVideoCodec veid = null;
+            PmVideoCodec vidCodec = null;
             // The loop runs through the whole list, so with duplicate IDs the last match is
             // returned.
             foreach (PmVideoCodec codec in this)
             {
                 if (codecID == codec.CodecID)
                 {
-                    veid = codec;
+                    vidCodec = codec;
                 }
             }
-            return veid;
+            return vidCodec;
         }
 
         /// <summary>
@@ -164,13 +164,13 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <returns>The correct codec object or null.</returns>
         public IPmVideoCodec GetItemByIndex(int iIndex)
         {
-            PmVideoCodec veid = null;
+            PmVideoCodec vidCodec = null;
             // A negative index is not guarded and throws from the indexer.
             if (Count > iIndex)
             {
-                veid = (PmVideoCodec)this[iIndex];
+                vidCodec = (PmVideoCodec)this[iIndex];
             }
-            return veid;
+            return vidCodec;
         }
 
         /// <summary>
@@ -180,16 +180,16 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <returns>The correct codec object, or null if not such a codec exists.</returns>
         public IPmVideoCodec GetItemByName(string codecName)
         {
-            PmVideoCodec veid = null;
+            PmVideoCodec vidCodec = null;
             // With duplicate names the last match wins.
             foreach (PmVideoCodec codec in this)
             {
                 if (codecName == codec.CodecName)
                 {
-                    veid = codec;
+                    vidCodec = codec;
                 }
             }
-            return veid;
+            return vidCodec;
         }
 
         /// <summary>
