@@ -7,7 +7,6 @@ using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.VideoCapturing;
 using torneTec.PlatformObjects.AutomationInterface;
 using torneTec.PlatformObjects.UITypeEditors;
-using deviceExtension = torneTec.PlatformObjects;
 using System.Runtime.InteropServices;
 using torneTec.Common.Types.Utilities;
 

@@ -105,7 +105,6 @@ namespace torneTec.PlatformObjects.VideoCapturing
             var alreadyIdentifed = cameraSelection.AutomaticAssignment;
 
             List<PmCamera> reservedCameras = new List<PmCamera>();
-            reservedCameras.Clear();
 
 
             foreach (PmCameraVendor vendor in cameraSelection.Vendors)

@@ -158,8 +158,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
             }
             else
             {
-                string userIDSupportInfo = string.Format("{0}", Name);
-                return userIDSupportInfo;
+                return string.Format("{0}", Name);
             }
         }
 
@@ -402,8 +401,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
             // Set before BuildCamInfo so the stored record already has IsReserved true.
             m_bIsReserved = true;
 
-            CameraInfo currentDevice = new CameraInfo();
-            currentDevice = BuildCamInfo();
+            CameraInfo currentDevice = BuildCamInfo();
             SetSelectedCameraDeviceProperties(currentDevice);
         }
 
@@ -418,7 +416,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             // A fresh record built from the current fields, so later changes to this camera do not
             // alter a record already handed out.
-            CameraInfo curInfo = new CameraInfo
+            return new CameraInfo
             {
                 DeviceID = m_DeviceID,
                 SerialNumber = this.SerialNumber,
@@ -429,7 +427,6 @@ namespace torneTec.PlatformObjects.VideoCapturing
                 InterfaceSupportsUserID = m_bUserIdentifierSupported,
                 IsReserved = m_bIsReserved
             };
-            return curInfo;
         }
         /// <summary>
         /// Copies internal structure to CameraInfo.

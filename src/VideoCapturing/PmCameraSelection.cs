@@ -290,7 +290,6 @@ namespace torneTec.PlatformObjects.VideoCapturing
                 value = 0;
             }
             m_BasePlatform.SetDevicePropertyValue(DEV_PROP_CAMERA_AUTOMATIC_ASSIGNMENT, value);
-            value = 1;
         }
 
         /// <summary>
@@ -416,7 +415,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                 }
                 else // Is there an error stack available?
                 {
-                    ((COMUsingPlatform)m_BasePlatform).HandleStack(retVal);
+                    m_BasePlatform.HandleStack(retVal);
                 }
                 return;
             }
@@ -435,7 +434,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// <param name="InterfacePropertyName">The property name.</param>
         public void UpdateXGridProperty(string InterfacePropertyName)
         {
-            ((COMUsingPlatform)m_BasePlatform).Update(m_BasePlatform, InterfacePropertyName);
+            m_BasePlatform.Update(m_BasePlatform, InterfacePropertyName);
         }
     }
 
@@ -728,8 +727,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
             }
             else if (SelectedCamera != null)
             {
-                String result = SelectedCamera.ToString();
-                return result;
+                return SelectedCamera.ToString();
             }
             else
             {

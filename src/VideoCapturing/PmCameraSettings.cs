@@ -408,7 +408,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// </summary>
         [HelpID(50475040)]
         [SortOrder(-105)]
-        [DependencyInvokeBinding("NotAutoExposureAndExposureSupported", (object)true)]
+        [DependencyInvokeBinding("NotAutoExposureAndExposureSupported", true)]
         [Unit(TIME_MS_UNIT)]
         [SpinButtonIncrement(0.1, 1.0, 0.0, 1000.0)]
         [LocalizableDisplayName("IDS_DISPLAY_NAME_EXPOSURE_TIME", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension")]
@@ -447,7 +447,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         [HelpID(50475042)]
         [LocalizableDisplayName("IDS_DISPLAY_NAME_AUTO_EXPOSURE", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.VideoCapturingDeviceExtension")]
         [SortOrder(-110)]
-        [DependencyInvokeBinding("AutoExposureSupported", (object)true)]
+        [DependencyInvokeBinding("AutoExposureSupported", true)]
         public bool AutoExposure
         {
             get

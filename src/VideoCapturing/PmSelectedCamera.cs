@@ -29,8 +29,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
             // The live camera takes precedence over the offline configuration in the display text.
             if (this.Camera != null)
             {
-                string s = this.Camera.ToString();
-                return s;
+                return this.Camera.ToString();
             }
             if (this.OfflineConfiguration != null)
             {

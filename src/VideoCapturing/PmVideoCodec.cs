@@ -46,8 +46,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
 		{
 			if (true == m_isConfigDialogAvailable)
 			{
-				string propName = DEV_PROP_COMPRESSION_CODEC_CONFIG_BUTTON;
-				bool success = m_BasePlatform.SetDevicePropertyValue(propName, 1);
+				bool success = m_BasePlatform.SetDevicePropertyValue(DEV_PROP_COMPRESSION_CODEC_CONFIG_BUTTON, 1);
 				if (!success)
 				{
 					throw new System.Runtime.InteropServices.COMException(CommonResources.IDS_EXCEPT_PROP_WRITE_ERROR);

@@ -106,7 +106,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
                 }
                 else
                 {
-                    ((torneTec.PlatformManagement.PlatformObjects.COMUsingPlatform)this.m_basePlatform).HandleStack(resInt);
+                    this.m_basePlatform.HandleStack(resInt);
                 }
             }
             else
@@ -250,8 +250,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         {
             if (SelectedVideoCodec != null)
             {
-                string s = SelectedVideoCodecInternal.ToString();
-                return ( s );
+                return SelectedVideoCodecInternal.ToString();
             }
             return base.ToString();
         }

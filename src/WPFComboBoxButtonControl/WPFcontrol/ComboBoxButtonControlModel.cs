@@ -32,7 +32,7 @@ namespace torneTec.PlatformObjects.WPFComboBoxButtonControl.WPFcontrol
 
         public ComboBoxButtonControlModel(PmVideoCodecs vidCodecs)
         {
-            this.videoCodecs = new CollectionView((System.Collections.IEnumerable)vidCodecs);
+            this.videoCodecs = new CollectionView(vidCodecs);
             // Goes through the setter so PropPageDialogAvailable matches the initial codec. If the
             // initial codec is null, the setter returns early and the flag stays false.
             this.CurrentCodec = vidCodecs.SelectedVideoCodecInternal;
