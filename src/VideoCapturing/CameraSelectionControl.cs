@@ -355,7 +355,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
             return retVal;
         }
 
-        private void InterfaceSelectionTree_SelectionChanged(object sender, EventArgs e)
+        private void CameraSelectionTree_SelectionChanged(object sender, EventArgs e)
         {
             DeActivateFlashButton();
         }
@@ -503,7 +503,7 @@ namespace torneTec.PlatformObjects.VideoCapturing
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.Windows.Forms.DataGridViewCellEventArgs"/> instance containing the event data.</param>
-        private void InterfaceSelectionTree_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        private void CameraSelectionTree_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             // Clicks on the column header report a negative row index and are ignored.
             if (e.RowIndex > -1)
@@ -642,8 +642,8 @@ namespace torneTec.PlatformObjects.VideoCapturing
             this.m_CameraSelectionTree.StandardTab = true;
             this.m_CameraSelectionTree.AfterCheck += new System.EventHandler<DataGridTreeViewNodeEventArgs>(this.CameraSelectionTree_AfterCheck);
             this.m_CameraSelectionTree.BeforeCheck += new System.EventHandler<DataGridTreeViewCancelEventArgs>(this.CameraSelectionTree_BeforeCheck);
-            this.m_CameraSelectionTree.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.InterfaceSelectionTree_CellContentDoubleClick);
-            this.m_CameraSelectionTree.SelectionChanged += new System.EventHandler(this.InterfaceSelectionTree_SelectionChanged);
+            this.m_CameraSelectionTree.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.CameraSelectionTree_CellContentDoubleClick);
+            this.m_CameraSelectionTree.SelectionChanged += new System.EventHandler(this.CameraSelectionTree_SelectionChanged);
             // 
             // cameraColumn
             // 
